@@ -21,8 +21,8 @@ public class UIOjectManager : SingletonUnity<UIOjectManager>
     }
 
     /// <summary>
-    /// On a cache miss, the prefab loads from "UI/"+name. The new instance keeps Unity's "(Clone)"
-    /// name suffix, so a later lookup by the same name finds no match and loads another copy.
+    /// On a cache miss, the prefab loads from "UI/"+name. The new instance is named by that name, so
+    /// a later lookup by the same name finds it again.
     /// </summary>
     public T FindComponent<T>(string name) where T : Component
     {
@@ -35,6 +35,7 @@ public class UIOjectManager : SingletonUnity<UIOjectManager>
         {
             GameObject objL = Resources.Load(path + name) as GameObject;
             GameObject ins = GameObject.Instantiate(objL) as GameObject;
+            ins.name = name;
             ins.transform.parent = this.transform;
             ins.transform.localScale = Vector3.one;
 

@@ -36,6 +36,11 @@ namespace Dorvotra.UI
             }
         }
 
+        public void OpenDialog(string dialogName)
+        {
+            OpenDialog(dialogName, null, null);
+        }
+
         //弹出漂浮框 类似Toast
         public void Toast( string contents, float time)
         {

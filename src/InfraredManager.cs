@@ -1,0 +1,11 @@
+/// <summary>
+/// The night vision's view modes.
+/// </summary>
+public class InfraredManager
+{
+    public enum ViewMode
+    {
+        Normal,
+        Infrared,
+    }
+}

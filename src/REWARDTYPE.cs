@@ -1,0 +1,13 @@
+/// <summary>
+/// What a reward grants.
+/// </summary>
+public enum REWARDTYPE
+{
+    MOENY,
+    GOLD,
+    ANESTHETIC,
+    COOLANT,
+    AUTOSHOT,
+    RELIVE,
+    HUNTINGPASS,
+}

@@ -1,0 +1,19 @@
+/// <summary>
+/// A plain shared instance, made on first use.
+/// </summary>
+public class Singleton<T> where T : new()
+{
+    private static T instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new T();
+            }
+            return instance;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Dorvotra.UI;
+
+/// <summary>
+/// Forwards state changes to the "UIChosseWeapon" object.
+/// </summary>
+public class UIChosseWeaponState : UINormalState
+{
+    private string rootObjectName = "UIChosseWeapon";
+
+    public override string Key()
+    {
+        return "UIChosseWeapon";
+    }
+
+    public override void Enter(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName).Enter(state, objects);
+    }
+
+    public override void Exit(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName).Exit(state, objects);
+    }
+
+    public override void Resume(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName).Resume(state, objects);
+    }
+
+    public override void Suspend(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName).Suspend(state, objects);
+    }
+}
