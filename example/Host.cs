@@ -60,6 +60,7 @@ public static class Host
                 break;
             case "key":
                 PlayerLoop.PressKey(Enum.Parse<KeyCode>(words[1], true));
+                Settle();
                 break;
             case "drag":
                 PlayerLoop.Drag(new Vector2(number(1), number(2)), new Vector2(number(3), number(4)));
@@ -77,7 +78,7 @@ public static class Host
     }
 
     /// <summary>
-    /// Clicks the newest active object of that name, then runs a frame.
+    /// Clicks the newest active object of that name, then lets the screens settle.
     /// </summary>
     public static bool Click(string name)
     {
@@ -88,8 +89,22 @@ public static class Host
             return false;
         }
         bool clicked = UICamera.Click(target);
-        PlayerLoop.Frames(1);
+        Settle();
         return clicked;
+    }
+
+    /// <summary>
+    /// Runs a frame, then more while the current state is busy, for up to a second.
+    /// </summary>
+    private static void Settle()
+    {
+        int frames = 0;
+        do
+        {
+            PlayerLoop.Frame();
+            frames++;
+        }
+        while (frames < 1f / PlayerLoop.FrameTime && SingletonUnity<UIManager>.Exists && !SingletonUnity<UIManager>.Instance.currentState.Enable);
     }
 
     /// <summary>
