@@ -94,7 +94,7 @@ public static class Host
     }
 
     /// <summary>
-    /// Runs a frame, then more while the current state is busy, for up to a second.
+    /// Runs two frames, then more while the current state is busy, for up to a second.
     /// </summary>
     private static void Settle()
     {
@@ -104,7 +104,7 @@ public static class Host
             PlayerLoop.Frame();
             frames++;
         }
-        while (frames < 1f / PlayerLoop.FrameTime && SingletonUnity<UIManager>.Exists && !SingletonUnity<UIManager>.Instance.currentState.Enable);
+        while (frames < 2 || frames < 1f / PlayerLoop.FrameTime && SingletonUnity<UIManager>.Exists && !SingletonUnity<UIManager>.Instance.currentState.Enable);
     }
 
     /// <summary>
