@@ -19,8 +19,9 @@ public class MoneyMenuTests : GameTest
         }
 
         int coins = PlayerDataManager.GetCoinsOne();
-        Run("click money_button_item2", "wait 1");
+        Run("click money_button_item2");
         Assert.Equal(coins, PlayerDataManager.GetCoinsOne());
+        Assert.Equal("Purchase not completed", Text("ToastDialog(Clone)/label"));
     }
 
     [Fact]

@@ -70,6 +70,23 @@ public class ShootTests : GameTest
         Assert.InRange(PlayerCamera.Instance.PathPosition, 0.99f, 1f);
     }
 
+    [Fact]
+    public void DragAboveTheBottomFifthTurnsTheCameraAndNightVisionToggles()
+    {
+        Enter(0);
+        Transform camera = Camera.mainCamera.transform;
+        Vector3 look = camera.eulerAngles;
+        Run("drag 600 50 100 0");
+        Assert.Equal(look, camera.eulerAngles);
+        Run("drag 600 400 100 0");
+        Assert.NotEqual(look, camera.eulerAngles);
+
+        Run("click shoot_infrared_button");
+        Assert.Equal(InfraredManager.ViewMode.Infrared, ViewManager.Instance.CurrentViewMode);
+        Run("click shoot_infrared_button");
+        Assert.Equal(InfraredManager.ViewMode.Normal, ViewManager.Instance.CurrentViewMode);
+    }
+
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
