@@ -34,7 +34,7 @@ public static class Host
     }
 
     /// <summary>
-    /// Runs one command; false once it is quit.
+    /// Runs one command; false once it is quit or the game has quit.
     /// </summary>
     public static bool Run(string line)
     {
@@ -74,7 +74,7 @@ public static class Host
                 Console.WriteLine("commands: scene NAME, frames N, wait SECONDS, click NAME, key KEY, drag X Y DX DY, show, quit");
                 break;
         }
-        return true;
+        return !Application.hasQuit;
     }
 
     /// <summary>

@@ -41,6 +41,14 @@ public class Dialog : MonoBehaviour
         Answer(onNo);
     }
 
+    /// <summary>
+    /// The close dialog's Yes: ends the game.
+    /// </summary>
+    public void Quit()
+    {
+        Application.Quit();
+    }
+
     private void Answer(Action<object> action)
     {
         if (action != null)

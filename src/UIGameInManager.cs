@@ -28,6 +28,20 @@ public class UIGameInManager : Dorvotra.UI.UIManager
     }
 
     /// <summary>
+    /// On the pause screen Back resumes as its Resume button does, with time running again; that
+    /// button sets time running before it goes Back itself.
+    /// </summary>
+    public override void Back(params object[] objects)
+    {
+        if (currentState is UIPausestate && Time.timeScale < 1)
+        {
+            SingletonUnity<UIOjectManager>.Instance.FindComponent<UIPauseObject>("UIPause").ClickContineButton();
+            return;
+        }
+        base.Back(objects);
+    }
+
+    /// <summary>
     /// Escape is left to the pause screen, which resumes with time running again.
     /// </summary>
     public override void Update()

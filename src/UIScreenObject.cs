@@ -1,9 +1,11 @@
+using System.Linq;
 using UnityEngine;
 using Dorvotra.UI;
 
 /// <summary>
 /// The screens that have no class of their own: shows and hides its object, sets the top menu,
-/// shows what it was opened with, and a click on a button named like a state key goes to that state.
+/// shows what it was opened with, and a click on a button whose value (else name) is a state key goes
+/// to that state, handing on the whole numbers that follow the key in the value.
 /// </summary>
 public class UIScreenObject : UIObject
 {
@@ -48,9 +50,10 @@ public class UIScreenObject : UIObject
 
     public override void OnDoAction(UIEventType eventType, UIEvent uiEvent, string eventValue)
     {
-        if (uiEvent != null && SingletonUnity<UIManager>.Instance.GetState(uiEvent.gameObject.name) != null)
+        string[] words = eventValue.Split(' ');
+        if (uiEvent != null && SingletonUnity<UIManager>.Instance.GetState(words[0]) != null)
         {
-            GoNextState(uiEvent.gameObject.name);
+            GoNextState(words[0], words.Skip(1).Select(w => (object)int.Parse(w)).ToArray());
         }
     }
 }

@@ -213,6 +213,7 @@ public class UIShootObject : UIObject
 		
 		preTouch = Vector3.zero;
 		preAnimal = null;
+		currentBullet = -1;
 		
 		player = GameManger.Instance.Player;
 		player.SightObject = ScopeSight;

@@ -69,6 +69,20 @@ public class MenuSceneTests : GameTest
     }
 
     [Fact]
+    public void BackOnTheMainMenuAsksToQuitNoStaysYesQuits()
+    {
+        StartMenu();
+        Run("key Escape", "click no");
+        Assert.Null(Find("UICloseDialog"));
+        Assert.Equal("UIMainMenu", Manager.currStateName);
+
+        Run("key Escape");
+        Assert.Equal("Quit the game?", Text("UICloseDialog/title"));
+        Assert.False(Host.Run("click yes"));
+        Assert.True(Application.hasQuit);
+    }
+
+    [Fact]
     public void FinishedUpgradeWaitsForTheOpenDialogThenYesRaisesItsLevel()
     {
         PlayerPrefs.SetString("ImportUpdate", "Rifle01,1," + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60));
@@ -85,7 +99,7 @@ public class MenuSceneTests : GameTest
         Assert.Null(Find("ImportArrives"));
         long state = PlayerDataManager.GetWeaponState("Rifle01");
         Assert.Equal(1, PlayerDataManager.GetUpgrade(state, 1));
-        Assert.Equal(PlayerDataManager.SetUpgrade(1, 1, 1), state);
+        Assert.Equal(65537, state);
         Assert.Equal("", PlayerPrefs.GetString("ImportUpdate"));
     }
 

@@ -13,13 +13,21 @@ public class NavigationTests : GameTest
         Assert.Equal("UIMainMenu", Manager.currStateName);
 
         Run("click UIStore", "wait 1");
-        Assert.Equal("UIStore", Manager.currStateName);
+        Assert.Equal("UIStoreIndexMenu", Manager.currStateName);
         Assert.Null(Find("UIOjectManager/UIMainMenu"));
+
+        Run("click Shotgun", "wait 1");
+        Assert.Equal("UIStore", Manager.currStateName);
+        Assert.Equal("Pump 12", Text("info/weapon_name"));
+
+        Run("key Escape", "wait 1");
+        Assert.Equal("UIStoreIndexMenu", Manager.currStateName);
+        Assert.Null(Find("UIOjectManager/UIStore"));
 
         Run("key Escape", "wait 1");
         Assert.Equal("UIMainMenu", Manager.currStateName);
         Assert.NotNull(Find("UIOjectManager/UIMainMenu"));
-        Assert.Null(Find("UIOjectManager/UIStore"));
+        Assert.Null(Find("UIOjectManager/UIStoreIndexMenu"));
     }
 
     [Theory]
@@ -55,7 +63,7 @@ public class NavigationTests : GameTest
     public void BackClosesOnlyASuggestDialogAndStaysOnTheScreen(string dialog, bool staysOpen)
     {
         StartMenu();
-        Run("click UIStore", "wait 1");
+        Run("click UIStore", "click Rifle", "wait 1");
         Manager.OpenDialog(dialog);
         Run("key Escape", "wait 1");
         Assert.Equal(staysOpen, Manager.IsHaveDialog());
@@ -82,14 +90,14 @@ public class NavigationTests : GameTest
     public void BackStateKeepsTheLeftStatesPreState()
     {
         StartMenu();
-        Run("click UIStore", "wait 1");
+        Run("click UIStore", "click Rifle", "wait 1");
         Manager.GoNext("UIGoldMenu");
         Run("wait 1", "key Escape", "wait 1");
         Assert.Equal("UIStore", Manager.currStateName);
         Assert.Same(Manager.GetState("UIStore"), Manager.GetState("UIGoldMenu").PreState);
 
         Run("key Escape", "wait 1");
-        Assert.Equal("UIMainMenu", Manager.currStateName);
+        Assert.Equal("UIStoreIndexMenu", Manager.currStateName);
     }
 
     [Fact]

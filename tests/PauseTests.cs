@@ -19,6 +19,7 @@ public class PauseTests : GameTest
     [Theory]
     [InlineData("Level01", "key Escape", "Hunt 3 Deer", "0/3", "-1")]
     [InlineData("Level02", "click ResumeButton_bk", "Hunt 1 Bear", "0/1", null)]
+    [InlineData("Level02", "click ui_top_menu_back_button_bk", "Hunt 1 Bear", "0/1", null)]
     public void PauseShowsTheLevelAndStopsTimeUntilResumedOnce(string scene, string resume, string target, string done, string cost)
     {
         StartLevel(scene);

@@ -9,7 +9,7 @@ public class ShootTests : GameTest
     private static Player Enter(int item)
     {
         StartMenu();
-        Run("click UIStore", "wait 1", "click WeaponStoreItem" + item, "click weapon_store_shoot_button_bk", "wait 1.5");
+        Run("click UIStore", "click Rifle", "wait 1", "click WeaponStoreItem" + item, "click weapon_store_shoot_button_bk", "wait 1.5");
         return SingletonDontDestoryUnity<GameManger>.Instance.Player;
     }
 
@@ -35,6 +35,17 @@ public class ShootTests : GameTest
         Assert.Null(Find("UIOjectManager/UIShootObject"));
         Assert.DoesNotContain(player.gameObject, PlayerLoop.Objects);
         Assert.DoesNotContain(weapon.gameObject, PlayerLoop.Objects);
+    }
+
+    [Fact]
+    public void EachEntryDrawsTheAmmoOfTheWeaponInHand()
+    {
+        Enter(0);
+        Run("click shoot_fire_button", "click shoot_fire_button", "wait 0.8");
+        Assert.Equal("4/5", Text("UIShootObject/bullet"));
+
+        Run("click shoot_pause_button", "wait 1", "click WeaponStoreItem1", "click weapon_store_shoot_button_bk", "wait 1.5");
+        Assert.Equal("4/4", Text("UIShootObject/bullet"));
     }
 
     [Theory]

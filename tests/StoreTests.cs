@@ -10,11 +10,10 @@ public class StoreTests : GameTest
 {
     private const string OnePrice = "buy_one/weapon_store_buy_one_button_bk/price";
 
-    private static void OpenStore(int classIndex, string item)
+    private static void OpenStore(string storeClass, string item)
     {
         StartMenu();
-        Manager.GoNext("UIStore", classIndex);
-        Run("wait 1", "click " + item);
+        Run("click UIStore", "click " + storeClass, "wait 1", "click " + item);
     }
 
     private static string Label(string path)
@@ -30,8 +29,7 @@ public class StoreTests : GameTest
     [Fact]
     public void BuyWithCashThenEquip()
     {
-        StartMenu();
-        Run("click UIStore", "wait 1", "click WeaponStoreItem1");
+        OpenStore("Rifle", "WeaponStoreItem1");
         Assert.Equal("Ranger 308", Text("info/weapon_name"));
 
         Run("click weapon_store_buy_one_button_bk");
@@ -53,7 +51,7 @@ public class StoreTests : GameTest
     public void GoldBuyChargesTheDiscountRoundedUpOrOpensGoldMenuWithTheShortfall(int gold, string state, int goldLeft, long owned, string shortfall)
     {
         PlayerPrefs.SetInt("CoinsTwo", gold);
-        OpenStore(0, "WeaponStoreItem2");
+        OpenStore("Rifle", "WeaponStoreItem2");
         Assert.Equal("85", Text(OnePrice));
         Assert.Equal("99", Text("buy_one/weapon_store_buy_one_button_bk/off_price/value"));
 
@@ -71,18 +69,18 @@ public class StoreTests : GameTest
     public void RegionLockHidesTheBuyButtonsUntilEnoughStars(int stars, string hint, string price)
     {
         PlayerPrefs.SetInt("StarAlaska", stars);
-        OpenStore(0, "WeaponStoreItem3");
+        OpenStore("Rifle", "WeaponStoreItem3");
         Assert.Equal(hint, Label("bottom/unlock/tips"));
         Assert.Equal(price, Label(OnePrice));
         Assert.Null(Find("bottom/buy_two"));
     }
 
     [Theory]
-    [InlineData(2, "Damper", "75 %", "60 %")]
-    [InlineData(3, "Duration", "30s", "1.5s")]
-    public void VehicleAndVisionRowsShowTheirOwnStats(int classIndex, string name0, string value0, string value1)
+    [InlineData("ORV", "Damper", "75 %", "60 %")]
+    [InlineData("TVG", "Duration", "30s", "1.5s")]
+    public void VehicleAndVisionRowsShowTheirOwnStats(string storeClass, string name0, string value0, string value1)
     {
-        OpenStore(classIndex, "WeaponStoreItem0");
+        OpenStore(storeClass, "WeaponStoreItem0");
         Assert.Equal(name0, Text("info/name0"));
         Assert.Equal(value0, Text("info/value0"));
         Assert.Equal(value1, Text("info/value1"));
@@ -93,7 +91,7 @@ public class StoreTests : GameTest
     [Fact]
     public void EquippingNightVisionSetsTheVision()
     {
-        OpenStore(3, "WeaponStoreItem0");
+        OpenStore("TVG", "WeaponStoreItem0");
         Run("click weapon_store_buy_one_button_bk", "click weapon_store_equip_button_bk");
         Assert.Equal("Vision01", PlayerDataManager.GetCurrentUseVision());
         Assert.Equal("Rifle01", PlayerDataManager.GetCurrentUseWeapon());
@@ -103,7 +101,7 @@ public class StoreTests : GameTest
     [Fact]
     public void ModelDownloadShowsProgressThenTheButtonsAndModel()
     {
-        OpenStore(0, "WeaponStoreItem4");
+        OpenStore("Rifle", "WeaponStoreItem4");
         Assert.Null(Model);
         Assert.Null(Find("bottom/buy_one"));
         Assert.Matches(@"^\d+\.\dKB / 12\.0KB$", Text("downloading/progress"));
@@ -119,7 +117,7 @@ public class StoreTests : GameTest
     {
         string serverUrl = DownLoadManager.ServerUrl;
         DownLoadManager.ServerUrl = new Uri(Path.Combine(Path.GetTempPath(), "no-asset-server") + "/").AbsoluteUri;
-        OpenStore(0, "WeaponStoreItem4");
+        OpenStore("Rifle", "WeaponStoreItem4");
         Run("wait 1");
         Assert.NotNull(Find("YesOrNoDialog"));
         Assert.Null(Model);
@@ -136,7 +134,7 @@ public class StoreTests : GameTest
     [InlineData("WeaponStoreItem2", -200, "Hunter 30")]
     public void DragThatClipsTheSelectionSelectsTheNearestVisibleItem(string item, int dy, string selected)
     {
-        OpenStore(0, item);
+        OpenStore("Rifle", item);
         Run("drag 200 300 0 " + dy);
         Assert.Equal(selected, Text("info/weapon_name"));
     }
@@ -144,7 +142,7 @@ public class StoreTests : GameTest
     [Fact]
     public void DragOnTheModelInspectsItUntilEscape()
     {
-        OpenStore(0, "WeaponStoreItem0");
+        OpenStore("Rifle", "WeaponStoreItem0");
         Run("drag 600 300 50 0");
         Assert.Equal(UIShowWeaponModel.LookWeaponState.SMOOTH_STATE, SingletonUnity<UIShowWeaponModel>.Instance.lookState);
         Run("click WeaponStoreItem1");

@@ -4,7 +4,6 @@ using UnityEngine;
 /// <summary>Lays its active children out a cell apart, downwards.</summary>
 public class UIGrid : MonoBehaviour
 {
-    public float cellWidth = 200f;
     public float cellHeight = 100f;
 
     public void Reposition()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>Moves tweenFactor between 0 and 1 over duration seconds.</summary>
 public class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, Loop }
 
     public Style style;
     public float duration = 1f;
@@ -39,11 +39,6 @@ public class UITweener : MonoBehaviour
         else if (style == Style.Loop)
         {
             tweenFactor -= Mathf.FloorToInt(tweenFactor);
-        }
-        else if (style == Style.PingPong && (tweenFactor > 1f || tweenFactor < 0f))
-        {
-            tweenFactor = tweenFactor > 1f ? 2f - tweenFactor : -tweenFactor;
-            forward = !forward;
         }
         OnUpdate(tweenFactor);
     }

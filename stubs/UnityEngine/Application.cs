@@ -7,7 +7,7 @@ namespace UnityEngine;
 /// <summary>Platforms that the game checks for.</summary>
 public enum RuntimePlatform
 {
-    OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android
+    WindowsPlayer, Android
 }
 
 /// <summary>The running application: platform, scenes and the player's data folder.</summary>
@@ -21,6 +21,11 @@ public static class Application
     public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
 
     public static string loadedLevelName { get; internal set; } = "";
+
+    /// Not Unity API: true once Quit is called; the host then stops.
+    public static bool hasQuit { get; internal set; }
+
+    public static void Quit() => hasQuit = true;
 
     /// The folder that GAME_DATA_PATH names, else PlayerData under the working directory.
     public static string persistentDataPath
@@ -78,6 +83,5 @@ public static class Application
 public static class Debug
 {
     public static void Log(object message) => Console.WriteLine(message);
-    public static void LogWarning(object message) => Console.WriteLine("WARNING: " + message);
     public static void LogError(object message) => Console.WriteLine("ERROR: " + message);
 }

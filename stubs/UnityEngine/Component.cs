@@ -20,8 +20,6 @@ public class Component : Object
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
     public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
-    public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
 }
 
 /// <summary>A component that can be switched off.</summary>
@@ -42,8 +40,6 @@ public class MonoBehaviour : Behaviour
         co.Step();
         return co;
     }
-
-    public void StopAllCoroutines() => PlayerLoop.coroutines.FindAll(co => co.owner == this).ForEach(co => co.done = true);
 }
 
 /// <summary>Place in the hierarchy; world position is the parents' positions plus the local one.</summary>
@@ -84,8 +80,6 @@ public class Transform : Component
         set => localEulerAngles = parentT == null ? value : value - parentT.eulerAngles;
     }
 
-    public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.eulerAngles; }
-
     public int childCount => children.Count;
 
     public Transform GetChild(int index) => children[index];
@@ -124,8 +118,6 @@ public class Animation : Behaviour
         playing = clip;
         return true;
     }
-
-    public bool IsPlaying(string clip) => playing == clip;
 }
 
 /// <summary>A particle effect that is only on or off.</summary>

@@ -7,25 +7,21 @@ namespace UnityEngine;
 /// <summary>Keys and mouse as the player loop sets them; no touches.</summary>
 public static class Input
 {
-    internal static readonly HashSet<KeyCode> keys = new(), keysDown = new(), keysUp = new();
+    internal static readonly HashSet<KeyCode> keysDown = new();
     internal static readonly bool[] buttons = new bool[3], buttonsDown = new bool[3], buttonsUp = new bool[3];
 
     public static Vector3 mousePosition { get; internal set; }
     public static int touchCount => 0;
     public static Touch[] touches => Array.Empty<Touch>();
 
-    public static bool GetKey(KeyCode key) => keys.Contains(key);
     public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-    public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
     public static bool GetMouseButton(int button) => buttons[button];
     public static bool GetMouseButtonDown(int button) => buttonsDown[button];
     public static bool GetMouseButtonUp(int button) => buttonsUp[button];
-    public static Touch GetTouch(int index) => touches[index];
 
     internal static void EndFrame()
     {
         keysDown.Clear();
-        keysUp.Clear();
         Array.Clear(buttonsDown);
         Array.Clear(buttonsUp);
     }
@@ -33,7 +29,6 @@ public static class Input
     internal static void Clear()
     {
         EndFrame();
-        keys.Clear();
         Array.Clear(buttons);
         mousePosition = Vector3.zero;
     }
@@ -52,14 +47,14 @@ public enum KeyCode
 public struct Touch
 {
     public int fingerId;
-    public Vector2 position, deltaPosition;
+    public Vector2 position;
     public TouchPhase phase;
 }
 
 /// <summary>What a finger did this frame.</summary>
 public enum TouchPhase
 {
-    Began, Moved, Stationary, Ended, Canceled
+    Began, Ended, Canceled
 }
 
 /// <summary>The screen's size in pixels.</summary>

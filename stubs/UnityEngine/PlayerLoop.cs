@@ -75,11 +75,8 @@ public static class PlayerLoop
     /// The key is down during the next frame only; runs that frame.
     public static void PressKey(KeyCode key)
     {
-        Input.keys.Add(key);
         Input.keysDown.Add(key);
         Frame();
-        Input.keys.Remove(key);
-        Input.keysUp.Add(key);
     }
 
     /// Presses the left button at from for a frame, moves by delta in 10 frames, releases on one more.
@@ -111,6 +108,7 @@ public static class PlayerLoop
         Time.timeScale = 1;
         Input.Clear();
         Application.loadedLevelName = "";
+        Application.hasQuit = false;
     }
 }
 
@@ -143,8 +141,6 @@ public class AsyncOperation : YieldInstruction
     internal int doneFrame;
 
     public bool isDone { get; internal set; }
-
-    public float progress => isDone ? 1f : 0f;
 }
 
 /// <summary>A running coroutine: a stack of enumerators (nested ones on top) and what the top one waits on.</summary>

@@ -36,18 +36,9 @@ public static class PlayerPrefs
     }
 
     public static int GetInt(string key, int defaultValue = 0) => int.TryParse(Get(key), CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
-    public static float GetFloat(string key, float defaultValue = 0) => float.TryParse(Get(key), CultureInfo.InvariantCulture, out float v) ? v : defaultValue;
     public static string GetString(string key, string defaultValue = "") => Get(key) ?? defaultValue;
     public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
-    public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
     public static void SetString(string key, string value) => Set(key, value);
-    public static bool HasKey(string key) => Keys.ContainsKey(key);
-
-    public static void DeleteKey(string key)
-    {
-        Keys.Remove(key);
-        Save();
-    }
 
     public static void DeleteAll()
     {

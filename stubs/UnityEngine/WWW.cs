@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 namespace UnityEngine;
 
 /// <summary>A download; the player loop hands its content on 4096 bytes a frame.</summary>
-public class WWW : YieldInstruction, IDisposable
+public class WWW : YieldInstruction
 {
     static readonly HttpClient http = new();
     Task<byte[]> fetch;
@@ -41,8 +41,6 @@ public class WWW : YieldInstruction, IDisposable
 
     public byte[] bytes => isDone && error == null ? data : new byte[0];
 
-    public string text => System.Text.Encoding.UTF8.GetString(bytes);
-
     /// One frame: waits for an http fetch if one is running, then hands on the next chunk.
     internal void Advance()
     {
@@ -59,6 +57,4 @@ public class WWW : YieldInstruction, IDisposable
         delivered = Math.Min(data.Length, delivered + 4096);
         isDone = delivered == data.Length;
     }
-
-    public void Dispose() => PlayerLoop.downloads.Remove(this);
 }
