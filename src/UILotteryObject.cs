@@ -273,6 +273,7 @@ public class UILotteryObject : UIObject {
             SingletonDontDestoryUnity<GameManger>.Instance.FlurrySend(GameManger.FlurryLotteryEvent, GameManger.FlurryLotteryJoin, "TRUE");
         }
         else {
+            SingletonDontDestoryUnity<GameManger>.Instance.FlurrySend(GameManger.FlurryLotteryEvent, GameManger.FlurryLotteryJoin, "FALSE");
             PlayerDataManager.UseFreeTimes();
             // Once the last free turn is used, the count is saved and later spins are paid.
             if (PlayerDataManager.GetCurrentFreeTimes() < 1) {
@@ -280,8 +281,6 @@ public class UILotteryObject : UIObject {
                 type = 1;
             }
         }
-
-        SingletonDontDestoryUnity<GameManger>.Instance.FlurrySend(GameManger.FlurryLotteryEvent, GameManger.FlurryLotteryJoin, "FALSE");
 
         index = getRandomIndex();
         TurnButton.isEnabled = false;

@@ -483,6 +483,10 @@ public partial class UIStoreObject : UIObject
             {
                 WeaponStoreShootButtonTips.SetActiveRecursively(false);
             }
+            else
+            {
+                WeaponStoreShootButtonTips.SetActiveRecursively(true);
+            }
         }
     }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The prize wheel: a free spin to its reward, a paid spin short of gold, and the saved free spins.
+/// The prize wheel: a free spin to its reward, a paid spin, one short of gold, and the saved free spins.
 /// </summary>
 public class LotteryTests : GameTest
 {
@@ -61,6 +61,30 @@ public class LotteryTests : GameTest
         Assert.Equal(before, Counts());
         Assert.Equal(0f, wheel.CurrentAngel);
         Assert.Null(Find("BounsDialog"));
+    }
+
+    [Fact]
+    public void PaidSpinTakesTenGoldAndIsCountedOnceAsPaid()
+    {
+        PlayerPrefs.SetString("FreeTimesDay", DateTime.Now.ToString("yyyy-MM-dd"));
+        PlayerPrefs.SetInt("FreeTimes", 0);
+        PlayerPrefs.SetInt("CoinsTwo", 30);
+        StartMenu();
+        Run("click UILottery");
+        var log = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Run("click lottery_button_bk");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Equal(20, PlayerDataManager.GetCoinsTwo());
+        Assert.Contains("Flurry lottery: join = TRUE", log.ToString());
+        Assert.DoesNotContain("join = FALSE", log.ToString());
     }
 
     [Fact]
