@@ -376,7 +376,7 @@ public class UIShootObject : UIObject
 	{
 		// At performance level 0 or below, the infrared button is hidden and kept hidden by
 		// clearing thremaluse.
-		if(Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() <= 0)
+		if(Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() <= PerformanceManager.PerformanceLevel.level0)
 		{
 			thremaluse=false;
 			NGUITools.SetActive(UIInfraredGameObject,false);
@@ -593,19 +593,19 @@ public class UIShootObject : UIObject
 
 		// In the listed weapon FSM states, during a sight turn or when the camera may not move,
 		// firing, sighting, reloading and the reticle are blocked.
-		if(player.Weapon.CurrentFSMState == 2 
-			|| player.Weapon.CurrentFSMState == 3
-			|| player.Weapon.CurrentFSMState == 8
-			|| player.Weapon.CurrentFSMState == 9
+		if(player.Weapon.CurrentFSMState == Weapon.RELOAD 
+			|| player.Weapon.CurrentFSMState == Weapon.RECHAMBER
+			|| player.Weapon.CurrentFSMState == Weapon.SCOPE_IN
+			|| player.Weapon.CurrentFSMState == Weapon.SCOPE_OUT
 			|| player.Weapon.CurrentFSMState == 10
-			|| player.Weapon.CurrentFSMState == 6
-			|| (player.Weapon.CurrentFSMState == 7 && !player.IsMotionMode)
+			|| player.Weapon.CurrentFSMState == Weapon.DRAW
+			|| (player.Weapon.CurrentFSMState == Weapon.WALK && !player.IsMotionMode)
 			|| player.PlayerSightTurn 
 			|| !PlayerCamera.Instance.AllowMove)
 		{
-			// In state 2, the shot button is disabled only for external magazines. Otherwise it
-			// keeps its current enabled state.
-			if(player.Weapon.CurrentFSMState == 2)
+			// While reloading, the shot button is disabled only for external magazines. Otherwise
+			// it keeps its current enabled state.
+			if(player.Weapon.CurrentFSMState == Weapon.RELOAD)
 			{
 				if(player.Weapon.CurrentMagazineType == WeaponData.MagazineType.External)
 				{
