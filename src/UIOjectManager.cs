@@ -33,8 +33,8 @@ public class UIOjectManager : SingletonUnity<UIOjectManager>
         }
         else
         {
-            GameObject objL = Resources.Load(path + name) as GameObject;
-            GameObject ins = GameObject.Instantiate(objL) as GameObject;
+            GameObject prefab = Resources.Load(path + name) as GameObject;
+            GameObject ins = GameObject.Instantiate(prefab) as GameObject;
             ins.name = name;
             ins.transform.parent = this.transform;
             ins.transform.localScale = Vector3.one;

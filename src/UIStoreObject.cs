@@ -343,7 +343,7 @@ public partial class UIStoreObject : UIObject
         weaponNameList = DataManager.GetWeaponNameList((WeaponData.WeaponType)classIndex);
 
         myItemPool.SetActive(false);
-        string go = "WeaponStoreItem";
+        string itemName = "WeaponStoreItem";
         UIGrid uiGrid = uiGridObject.GetComponent<UIGrid>();
         ItemList.Clear();
         // Old items are detached before the pooled items are added again, so the grid lays out
@@ -351,7 +351,7 @@ public partial class UIStoreObject : UIObject
         uiGridObject.transform.DetachChildren();
         for (int i = 0; i < weaponNameList.Count; i++)
         {
-            GameObject newItem = NGUITools.AddMyChild(uiGridObject, myItemPool.GetItem(go));
+            GameObject newItem = NGUITools.AddMyChild(uiGridObject, myItemPool.GetItem(itemName));
             newItem.name = "WeaponStoreItem" + i;
             ItemList.Add(newItem);
             WeaponData wd = DataManager.GetWeaponTableData(weaponNameList[i]).CurrentData;
@@ -505,7 +505,7 @@ public partial class UIStoreObject : UIObject
         }
     }
 
-    void UpdateSelectPosition(int ii)
+    void UpdateSelectPosition(int index)
     {
         if (clipPanel == null)
         {
@@ -513,10 +513,10 @@ public partial class UIStoreObject : UIObject
         }
         // When the selected item is clipped, the list is scrolled so that the item takes the place
         // of the nearest visible neighbour in the direction it lies.
-        Vector3 pos = ItemList[ii].transform.position;
+        Vector3 pos = ItemList[index].transform.position;
         if (!clipPanel.IsVisible(pos))
         {
-            Vector3 newPos = FindOkPosition(clipPanel.IsPanelUp(pos), ii);
+            Vector3 newPos = FindOkPosition(clipPanel.IsPanelUp(pos), index);
             uiScrollView.MoveAbsolute(newPos - pos);
         }
     }

@@ -135,11 +135,11 @@ namespace Dorvotra.UI
             }
             else
             {
-                Dialog fial = DialogList[DialogList.Count - 1];
+                Dialog dialog = DialogList[DialogList.Count - 1];
 
-                if (fial.dialogType == Dialog.DialogType.SUGGEST)
+                if (dialog.dialogType == Dialog.DialogType.SUGGEST)
                 {
-                    fial.CloseDialog();
+                    dialog.CloseDialog();
                 }
             }      
         }
