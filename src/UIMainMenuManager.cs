@@ -41,10 +41,10 @@ public class UIMainMenuManager : Dorvotra.UI.UIManager {
     #region pushsdk
 
     private void OnPuscaseSuccess(string item) {
-        List<PackageData> temp=DataManager.GetPackageDataList();
-            for(int i=0;i<temp.Count;i++){
-                if(temp[i].packageName==item){
-                    OpenDialog("BuyItemObject", null, null, temp[i]);
+        List<PackageData> packageList=DataManager.GetPackageDataList();
+            for(int i=0;i<packageList.Count;i++){
+                if(packageList[i].packageName==item){
+                    OpenDialog("BuyItemObject", null, null, packageList[i]);
                     break;
                 }
             }
