@@ -252,10 +252,7 @@ public class UILotteryObject : UIObject {
 
         float angel = index * 60 + Random.Range(5, 55);
 
-        float temp = angel - turnTableControl.CurrentAngel;
-        float tureAngel = 1800 + temp;
-
-        return tureAngel;
+        return 1800 + (angel - turnTableControl.CurrentAngel);
     }
 
     private void StartTurn() {

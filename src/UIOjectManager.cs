@@ -52,7 +52,6 @@ public class UIOjectManager : SingletonUnity<UIOjectManager>
     ///根据名字市查找子物体
     public static GameObject FindGameObject(string name, List<GameObject> list)
     {
-        GameObject go = null;
         for (int i = 0; i < list.Count; i++)
         {
             GameObject obj = list[i];
@@ -62,10 +61,9 @@ public class UIOjectManager : SingletonUnity<UIOjectManager>
                 continue;
             if (obj.name.Equals(name))
             {
-                go = obj;
-                return go;
+                return obj;
             }
         }
-        return go;
+        return null;
     }
 }

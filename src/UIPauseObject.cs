@@ -152,12 +152,10 @@ public class UIPauseObject : UIObject
 
 
         LevelManager LM = SingletonDontDestoryUnity<GameManger>.Instance.MyLevelManager;
-        string scenceName = LM.CurrentLevelData.ScenceName;
-
-        SingletonDontDestoryUnity<GameManger>.Instance.NextScenceName = scenceName;
+        SingletonDontDestoryUnity<GameManger>.Instance.NextScenceName = LM.CurrentLevelData.ScenceName;
         SingletonDontDestoryUnity<GameManger>.Instance.FlurrySend(GameManger.FlurrryLevelTitle, "level_pause_retry", LM.CurrentLevelData.LevelName);
         PlayerDataManager.SetDoubleCashState(false);
-        Application.LoadLevel("Empty");
+        Application.LoadLevel(GameManger.EmptyScenceName);
         
     }
 

@@ -556,13 +556,12 @@ public partial class UIStoreObject : UIObject
         {
             clipPanel = uiScrollView.gameObject.GetComponent<UIPanel>();
         }
-        int i = currentSelectId;
-        Vector3 pos = ItemList[i].transform.position;
+        Vector3 pos = ItemList[currentSelectId].transform.position;
         // After a drag, a clipped selection moves to the nearest visible item instead of scrolling
         // back to it.
         if (!clipPanel.IsVisible(pos))
         {
-            FindNextIndex(clipPanel.IsPanelUp(pos), i);
+            FindNextIndex(clipPanel.IsPanelUp(pos), currentSelectId);
         }
     }
 
@@ -643,7 +642,7 @@ public partial class UIStoreObject : UIObject
             updateShowState();
         }
         
-        SingletonUnity<Dorvotra.UI.UIManager>.Instance.OpenDialog("ShowBuyNewWeapon", new Action<object>(BuyWeaponClickOK), null, mWeaponTableData);
+        SingletonUnity<Dorvotra.UI.UIManager>.Instance.OpenDialog("ShowBuyNewWeapon", BuyWeaponClickOK, null, mWeaponTableData);
         NGUITools.SetActive(WeaponStoreUpgradeButtonObject, true);
         if (mWeaponTableData.BaseData.weaponType == WeaponData.WeaponType.ORV || mWeaponTableData.BaseData.weaponType == WeaponData.WeaponType.TVG)
         {
@@ -820,9 +819,8 @@ public partial class UIStoreObject : UIObject
 
         }
 
-        WeaponData curWeapon = mWeaponTableData.BaseData;
         // Vehicles never show the Equip button on this screen, whatever branch ran above.
-        if (curWeapon.weaponType == WeaponData.WeaponType.ORV)
+        if (mWeaponTableData.BaseData.weaponType == WeaponData.WeaponType.ORV)
         {
             NGUITools.SetActive(WeaponStoreEquipObject, false);
         }
@@ -968,7 +966,7 @@ public partial class UIStoreObject : UIObject
             // restarts the download of the selected item's model.
             if (assetBase.ErroCode != DownLoadManager.ErrorCode.Canceled)
             {
-                SingletonUnity<Dorvotra.UI.UIManager>.Instance.OpenDialog("YesOrNoDialog", new Action<object>(YesClick), null, 0);
+                SingletonUnity<Dorvotra.UI.UIManager>.Instance.OpenDialog("YesOrNoDialog", YesClick, null, 0);
             }
         }
     }

@@ -84,7 +84,7 @@ namespace Dorvotra.UI
         /// </summary>
         public virtual UIState GetState(string key)
         {
-            UIState state = null; ;
+            UIState state = null;
             uiStateDict.TryGetValue(key, out state);
             return state;
         }
